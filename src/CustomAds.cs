@@ -17,6 +17,7 @@ public class CustomAds : MonoBehaviour
             instance = this;
             // Keep this object from destroying on Scene load
             DontDestroyOnLoad(instance);
+            LoadAllAds();
         }
 
         if (FB.IsInitialized)

@@ -54,10 +54,10 @@ public class MainMenuUI : MonoBehaviour {
 		// Find returns null when no entry has this screen, and reading .panel then throws.
 		GameObject panel = mainUIModel.Find(x => x.screenName == screen).panel;
 		panel.SetActive(true);
-		// LOADING also loads Game_Play after its panel is shown.
+		// LOADING also loads GameScene after its panel is shown.
 		if(screen == UIScreens.LOADING)
 		{
-			SceneManager.LoadScene("Game_Play");
+			SceneManager.LoadScene("GameScene");
 		}
 	}
 	

@@ -118,7 +118,7 @@ public class PlatformSpawner : MonoBehaviour
             {
                 platformspawn = platform;
             }
-                GameObject newPlatform = Instantiate(platform);
+                GameObject newPlatform = Instantiate(platformspawn);
             GameObject previousPlatform = allPlatforms.GetChild(allPlatforms.childCount - 1).gameObject;
             newPlatform.transform.localScale = platformScales[Random.Range(0, platformScales.Count)];
             // Previous centre plus both half-widths plus a gap of 3 to 6 (the int max is

@@ -207,6 +207,7 @@ public class SoundSC : MonoBehaviour
             {
                 checkOnce = false;
                 GamePlayController.Insatance.LevelFail();
+                UpdateGameOverUI();
             }
         }
         // Any movement sets val to 1. Only a full stop sets 0.
@@ -321,6 +322,7 @@ public class SoundSC : MonoBehaviour
             Handheld.Vibrate();
             buttonAudioSource.PlayOneShot(gameOverSound);
             GamePlayController.Insatance.LevelFail();
+            UpdateGameOverUI();
         }
         if(other.gameObject.tag == "Home")
         {
