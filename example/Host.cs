@@ -62,9 +62,9 @@ public static class Host
                     break;
             }
         }
-        catch (Exception e) when (e is FormatException || e is NullReferenceException || e is IndexOutOfRangeException)
+        catch (Exception e)
         {
-            Console.WriteLine("cannot run: " + line);
+            Console.WriteLine("cannot run " + line + ": " + e.GetType().Name + ": " + e.Message);
         }
     }
 

@@ -153,7 +153,7 @@ public class JobTests : Session
         string log = Play("click Play", "frames 2", "touch Spike");
         Assert.True(Shown("FailPanel") && !Shown("RewardedPanel"));
         Assert.Contains("Ad shown: interGpFail", log);
-        Play("click Retry", "frames 2", "mic 0.05", "frames 300");
+        Play("click SoundRetry", "frames 20", "mic 0.05", "frames 300");
         Find("PlayerSprite").transform.position = new Vector3(At("PlayerSprite").x, -10, 0);
         Play("mic 0", "frames 1");
         Assert.True(Shown("RewardedPanel"));
@@ -164,6 +164,8 @@ public class JobTests : Session
         Assert.True(At("PlayerSprite").y > -9 && !Shown("RewardedPanel"));
         Play("touch Spike(Clone)", "click Later");
         Assert.True(Shown("FailPanel"));
+        Play("click FailHome");
+        Assert.Equal("MainMenu", Scene);
     }
 
     [Fact]
