@@ -245,10 +245,10 @@ namespace UnityEngine
                 c.started = true;
                 Send(c, "Start");
             }
+            float step = Time.timeScale / 60f;
             foreach (Rigidbody2D body in Components().OfType<Rigidbody2D>())
             {
                 Vector3 p = body.transform.position;
-                float step = Time.timeScale / 60f;
                 body.transform.position = new Vector3(p.x + body.velocity.x * step, p.y + body.velocity.y * step, p.z);
             }
             foreach (Component c in Components().Where(c => c.started)) Send(c, "Update");
