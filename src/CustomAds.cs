@@ -51,7 +51,7 @@ public class CustomAds : MonoBehaviour
     // Function for checking if rewarded video of google mediation is available or not
     public static bool IsRewardedvideoGP()
     {
-        if(AdsPlugin.Instance.rewardedAvailable())
+        if(!AdsPlugin.Instance.rewardedAvailable())
             AdsPlugin.Instance.requestRewardedVideo(MediationSettings.rewarded_Gp);
         
         return AdsPlugin.Instance.rewardedAvailable();

@@ -153,6 +153,8 @@ public class MainMenu : MonoBehaviour
 
     public void OnClick()
     {
+        if (disableGameStart)
+            return;
         Debug.Log("Loading game scenes");
         // LoadScene switches on the next frame, so the flag, sound and log below still run before
         // the switch.

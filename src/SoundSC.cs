@@ -63,8 +63,9 @@ public class SoundSC : MonoBehaviour
         }
         AskPermission();
 
-        // Blocks the main thread until the microphone reports a position above 0.
-        while (!(Microphone.GetPosition(null) > 0))
+        // Blocks the main thread, while the device records, until the microphone reports a position
+        // above 0.
+        while (Microphone.IsRecording(null) && !(Microphone.GetPosition(null) > 0))
         {
             //Wait until the recording has started since audio is synched with microphone in real-time.
         }
@@ -137,7 +138,7 @@ public class SoundSC : MonoBehaviour
             timeSinceRestart = Time.time;
 
             audioSource.clip = Microphone.Start(null, true, 300, 44100);
-            while (!(Microphone.GetPosition(null) > 0))
+            while (Microphone.IsRecording(null) && !(Microphone.GetPosition(null) > 0))
             {
                 //Wait until the recording has started since audio is synched with microphone in real-time.
             }
@@ -156,7 +157,7 @@ public class SoundSC : MonoBehaviour
             timeSinceRestart = Time.time;
 
             audioSource.clip = Microphone.Start(null, true, 300, 44100);
-            while (!(Microphone.GetPosition(null) > 0))
+            while (Microphone.IsRecording(null) && !(Microphone.GetPosition(null) > 0))
             {
                 //Wait until the recording has started since audio is synched with microphone in real-time.
             }
@@ -168,7 +169,7 @@ public class SoundSC : MonoBehaviour
             timeSinceRestart = Time.time;
 
             audioSource.clip = Microphone.Start(null, true, 300, 44100);
-            while (!(Microphone.GetPosition(null) > 0))
+            while (Microphone.IsRecording(null) && !(Microphone.GetPosition(null) > 0))
             {
                 //Wait until the recording has started since audio is synched with microphone in real-time.
             }

@@ -153,7 +153,8 @@ public class JobTests : Session
         string log = Play("click Play", "frames 2", "touch Spike");
         Assert.True(Shown("FailPanel") && !Shown("RewardedPanel"));
         Assert.Contains("Ad shown: interGpFail", log);
-        Play("click SoundRetry", "frames 20", "mic 0.05", "frames 300");
+        // A rewarded load that got no fill is requested again at the next failure.
+        Play("ads none", "ads fill", "click SoundRetry", "frames 20", "mic 0.05", "frames 300");
         Find("PlayerSprite").transform.position = new Vector3(At("PlayerSprite").x, -10, 0);
         Play("mic 0", "frames 1");
         Assert.True(Shown("RewardedPanel"));
