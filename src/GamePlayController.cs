@@ -12,18 +12,18 @@ public class GamePlayController : MonoBehaviour
     public GameObject rewardedPanel;
 
     //Singleton reference
-    private static GamePlayController instacne;
+    private static GamePlayController instance;
     /// <summary>
     /// Found lazily, so it is valid only while a GamePlayController exists in the loaded scene.
     /// </summary>
-    public static GamePlayController Insatance
+    public static GamePlayController Instance
     {
         get
         {
-            if (instacne == null)
-                instacne = FindObjectOfType<GamePlayController>();
+            if (instance == null)
+                instance = FindObjectOfType<GamePlayController>();
 
-            return instacne;
+            return instance;
         }
     }
 

@@ -179,11 +179,11 @@ public class SoundSC : MonoBehaviour
 
         loudness = GetAveragedVolume() * sensitivity;
         // The clamp keeps the 1/x thresholds finite. At 0.01 they become 200 and 500.
-        GamePlayController.Insatance.value.value = Mathf.Clamp(GamePlayController.Insatance.value.value, 0.01f, 1);
+        GamePlayController.Instance.value.value = Mathf.Clamp(GamePlayController.Instance.value.value, 0.01f, 1);
         // Computed as (1/v)*2 and (1/v)*5, e.g. v 0.5 gives 4 and 10. A higher value makes the
         // thresholds lower.
-        float lowerAmmount = 1 / GamePlayController.Insatance.value.value * 2;
-        float UpperAmmount = 1 / GamePlayController.Insatance.value.value * 5;
+        float lowerAmmount = 1 / GamePlayController.Instance.value.value * 2;
+        float UpperAmmount = 1 / GamePlayController.Instance.value.value * 5;
         if (loudness > lowerAmmount && loudness < UpperAmmount)
         {
             rb.velocity = new Vector2(5, rb.velocity.y);
@@ -207,7 +207,7 @@ public class SoundSC : MonoBehaviour
             if(transform.localPosition.y < -9 && checkOnce)
             {
                 checkOnce = false;
-                GamePlayController.Insatance.LevelFail();
+                GamePlayController.Instance.LevelFail();
                 UpdateGameOverUI();
             }
         }
@@ -322,12 +322,12 @@ public class SoundSC : MonoBehaviour
         {
             Handheld.Vibrate();
             buttonAudioSource.PlayOneShot(gameOverSound);
-            GamePlayController.Insatance.LevelFail();
+            GamePlayController.Instance.LevelFail();
             UpdateGameOverUI();
         }
         if(other.gameObject.tag == "Home")
         {
-            GamePlayController.Insatance.LevelComplete();
+            GamePlayController.Instance.LevelComplete();
         }
     }
 }

@@ -11,7 +11,7 @@ public class RuleTests : Session
         foreach (int count in new[] { -1, 0, 1, 2, 3, 4, 7, 8 })
         {
             GameManager.instance.currentLevelNoForAds = count;
-            Assert.Equal(count % 3 != 1, GamePlayController.Insatance.CheckForShowRewarded());
+            Assert.Equal(count % 3 != 1, GamePlayController.Instance.CheckForShowRewarded());
         }
     }
 
