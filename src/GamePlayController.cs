@@ -176,7 +176,7 @@ public class GamePlayController : MonoBehaviour
             {
                 rewardedPanel.SetActive(false);
                 // The player is moved back and time resumes before the video plays.
-                PlatformSpawner.Instance.SpawmPlayer();
+                PlatformSpawner.Instance.SpawnPlayer();
                 SoundSC scRef = FindObjectOfType<SoundSC>();
                 scRef.checkOnce = true;
                 Time.timeScale = 1;

@@ -144,7 +144,7 @@ public class PlatformSpawner : MonoBehaviour
         }
     }
 
-    public void SpawmPlayer()
+    public void SpawnPlayer()
     {
         playerTransform.transform.position = spawnPosition.position;
     }
