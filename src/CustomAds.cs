@@ -58,7 +58,7 @@ public class CustomAds : MonoBehaviour
     }
 
     // Function for Showing Rewarded video for Google Mediation
-    public static void ShowRewardedViderGP()
+    public static void ShowRewardedVideoGP()
     {
         // A shown rewarded video is used up, so the next one is requested right after.
         AdsPlugin.Instance.showRewardedVideo();

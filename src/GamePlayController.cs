@@ -193,7 +193,7 @@ public class GamePlayController : MonoBehaviour
             // Moves the counter on after a revive, so the next failure is checked against the next
             // count.
             GameManager.instance.currentLevelNoForAds++;
-            CustomAds.ShowRewardedViderGP();
+            CustomAds.ShowRewardedVideoGP();
         }
         else
         {

@@ -372,7 +372,7 @@ public class MainMenu : MonoBehaviour
         CustomAds.LogEvent("Next Level Unlock Button", "MainMenu");
         if (CustomAds.IsRewardedvideoGP())
         {
-            CustomAds.ShowRewardedViderGP();
+            CustomAds.ShowRewardedVideoGP();
         }
         else
         {

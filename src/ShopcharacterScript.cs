@@ -27,7 +27,7 @@ public class ShopcharacterScript : MonoBehaviour
     {
 
         Application.OpenURL("https://www.facebook.com/examplestudio");
-        CustomAds.ShowRewardedViderGP();
+        CustomAds.ShowRewardedVideoGP();
         GameManager.instance.UnlockCharacter(currentIndex);
         MainMenu.Instance.UpdateAllCharacter();
         CustomAds.LogEvent("Unlocking by liking fb page", "Shop");
@@ -42,7 +42,7 @@ public class ShopcharacterScript : MonoBehaviour
         CustomAds.LogEvent("Unlocking by Rewarded Video", "Shop");
         if (CustomAds.IsRewardedvideoGP())
         {
-            CustomAds.ShowRewardedViderGP();
+            CustomAds.ShowRewardedVideoGP();
             GameManager.instance.UnlockCharacter(currentIndex);
             MainMenu.Instance.UpdateAllCharacter();
         }
