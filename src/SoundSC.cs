@@ -182,20 +182,20 @@ public class SoundSC : MonoBehaviour
         GamePlayController.Instance.value.value = Mathf.Clamp(GamePlayController.Instance.value.value, 0.01f, 1);
         // Computed as (1/v)*2 and (1/v)*5, e.g. v 0.5 gives 4 and 10. A higher value makes the
         // thresholds lower.
-        float lowerAmmount = 1 / GamePlayController.Instance.value.value * 2;
-        float UpperAmmount = 1 / GamePlayController.Instance.value.value * 5;
-        if (loudness > lowerAmmount && loudness < UpperAmmount)
+        float lowerAmount = 1 / GamePlayController.Instance.value.value * 2;
+        float upperAmount = 1 / GamePlayController.Instance.value.value * 5;
+        if (loudness > lowerAmount && loudness < upperAmount)
         {
             rb.velocity = new Vector2(5, rb.velocity.y);
         }
         else
-        if (loudness >= UpperAmmount && rb.velocity.y == 0)
+        if (loudness >= upperAmount && rb.velocity.y == 0)
         {
             // Jumps only when vertical speed is exactly 0. Upward speed is loudness/3, e.g. 12
             // gives 4.
             rb.velocity = new Vector2(5, loudness / 3);
         }
-        else if (loudness > lowerAmmount)
+        else if (loudness > lowerAmount)
         {
             // Loud enough while airborne: keeps moving forward without another jump.
             rb.velocity = new Vector2(5, rb.velocity.y);
