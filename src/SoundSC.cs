@@ -45,12 +45,10 @@ public class SoundSC : MonoBehaviour
 
     void Start()
     {
-        GameObject adManager = GameObject.Find("AdManager");
         ingameScoreText = GameObject.Find("InGameScoreText").GetComponent<Text>();
         highScore = PlayerPrefs.GetInt("HighScore", 0);
         spriteRenderer = transform.GetComponent<SpriteRenderer>();
         rb = transform.GetComponent<Rigidbody2D>();
-        timeSinceRestart = Time.time;
         timeSinceRestart = Time.time;
 
         // Starts a looping 300 s, 44100 Hz recording from the default device. Playing it back lets
