@@ -108,13 +108,13 @@ public class SoundSC : MonoBehaviour
     {
         float[] data = new float[256];
 
-        float a = 0;
+        float sum = 0;
         audioSource.GetOutputData(data, 0);
         foreach (float s in data)
         {
-            a += Mathf.Abs(s);
+            sum += Mathf.Abs(s);
         }
-        return a / 256;
+        return sum / 256;
     }
 
     void Animate()
